@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using AvatarCustomAnimation;
 
 namespace Avatar_Gold_Grab_Christmas
 {

@@ -64,6 +64,14 @@ namespace Avatar_Gold_Grab_Christmas
             // entry is handed over as its controller first.
             ScreenControl.ProfileSignInScreen.ControllingPlayer = e.PlayerIndex;
             ScreenControl.ProfileSignInScreen.specialActivation(NetworkSessionType.PlayerMatch, true);
+            ScreenControl.ProfileSignInScreen.ProfileSignedIn += ProfileSignInEvent;
+        }
+
+        private void ProfileSignInEvent(object sender, EventArgs e)
+        {
+            ShowOffer(ScreenControl.ProfileSignInScreen.ControllingPlayer.Value);
+            // Unsubscribes so a later sign-in for another mode does not show the offer.
+            ScreenControl.ProfileSignInScreen.ProfileSignedIn -= ProfileSignInEvent;
         }
         void BackMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 using System.IO;
 using System.Diagnostics;
 using System.Threading;
@@ -108,6 +107,23 @@ namespace Avatar_Gold_Grab_Christmas
             // Keeps the time spent blocking here from being treated as one long frame.
             GlobalProperties.avatarGoldGrab.ResetElapsedTime();
         }
+        /// <summary>
+        /// Writes the record in the same container and file, and the same two lines, that Update
+        /// reads. Does nothing before a device is chosen.
+        /// </summary>
+        public static void SaveRecord()
+        {
+            if (SaveDevice != null)
+                SaveDevice.Save(containerName, fileName_options, stream =>
+                {
+                    using (StreamWriter sw = new StreamWriter(stream))
+                    {
+                        sw.WriteLine(GlobalProperties.recordHolder);
+                        sw.WriteLine(GlobalProperties.currentRecordGamerTag);
+                    }
+                });
+        }
+
         #region Duplicates
 
         public static void LoadAndSaveWorkerThread()

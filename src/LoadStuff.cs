@@ -27,8 +27,8 @@ namespace Avatar_Gold_Grab_Christmas
         public static void initialize(ContentManager content)
         {
             Content = content;
-            spriteSheet1 = Content.Load<SpriteSheet>("Menu/menuSheet1");
-            spriteSheet2 = Content.Load<SpriteSheet>("Menu/menuSheet2");
+            spriteSheet1 = Content.Load<SpriteSheet>("menu/menuSheet1");
+            spriteSheet2 = Content.Load<SpriteSheet>("menu/menuSheet2");
             
         }
 

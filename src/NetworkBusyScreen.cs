@@ -51,9 +51,9 @@ namespace Avatar_Gold_Grab_Christmas
             
             // The bar sweeps 5 units per update and wraps to 0 once past 115, so at 60 updates a
             // second one sweep takes about 24 updates, or 0.4 seconds.
-            Menu.getMenuChoice("loadingBarFilled").uISpriteObjectBase.filledValue += 5.0f;
-            if (Menu.getMenuChoice("loadingBarFilled").uISpriteObjectBase.filledValue > 115.0f)
-                Menu.getMenuChoice("loadingBarFilled").uISpriteObjectBase.filledValue = 0.0f;
+            Menu.getMenuChoice("loadingBarFilled").uISpriteObjectBase.filledValue += 5;
+            if (Menu.getMenuChoice("loadingBarFilled").uISpriteObjectBase.filledValue > 115)
+                Menu.getMenuChoice("loadingBarFilled").uISpriteObjectBase.filledValue = 0;
 
             //When someone is listening and the network action is finished, complete the action.
             if (OperationCompleted != null)

@@ -57,9 +57,10 @@ namespace Avatar_Gold_Grab_Christmas
 
 
             // The game moves to the main menu only after a device is chosen. That device becomes
-            // the one GlobalSave loads from.
+            // the one GlobalSave loads the record from, once.
             saveDevice.DeviceSelected += (s, e) => {
                 GlobalSave.SaveDevice = (SaveDevice)s;
+                GlobalSave.running = true;
                 ScreenControl.setActiveDistinct("mainMenuScreen");
                 ScreenControl.setInputDistinct("mainMenuScreen");
                  

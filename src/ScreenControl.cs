@@ -59,10 +59,10 @@ namespace Avatar_Gold_Grab_Christmas
             NetworkErrorScreen = new NetworkErrorScreen("networkErrorScreen");
             MessageBox = new MessageBoxScreen("messageBoxScreen");
 
-            // Only the main menu starts active and taking input; every other screen waits until it
-            // is activated by name.
-            MainMenuScreen.active = true;
-            MainMenuScreen.handleInput = true;
+            // Only the press-start screen starts active and taking input; every other screen waits
+            // until it is activated by name.
+            PressStartScreen.active = true;
+            PressStartScreen.handleInput = true;
 
             // List order is the order screens update and draw in, so screens added later are drawn
             // on top of earlier ones.

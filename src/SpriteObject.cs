@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-using SpriteSheet;
 
 namespace Avatar_Gold_Grab_Christmas
 {

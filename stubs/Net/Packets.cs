@@ -1,0 +1,61 @@
+// Stands in for XNA 4.0's PacketWriter and PacketReader: binary writer/reader over a
+// memory buffer, which the in-process session copies and refills.
+using System.IO;
+
+namespace Microsoft.Xna.Framework.Net
+{
+    /// <summary>Builds a packet in memory; LocalNetworkGamer.SendData takes and clears it.</summary>
+    public class PacketWriter : BinaryWriter
+    {
+        public PacketWriter()
+            : base(new MemoryStream())
+        {
+        }
+
+        /// <summary>Bytes written so far.</summary>
+        public int Length => (int)BaseStream.Length;
+
+        /// <summary>Write position.</summary>
+        public int Position
+        {
+            get { return (int)BaseStream.Position; }
+            set { BaseStream.Position = value; }
+        }
+
+        internal byte[] TakeBytes()
+        {
+            var stream = (MemoryStream)BaseStream;
+            byte[] bytes = stream.ToArray();
+            stream.SetLength(0);
+            stream.Position = 0;
+            return bytes;
+        }
+    }
+
+    /// <summary>Reads a received packet; LocalNetworkGamer.ReceiveData refills it.</summary>
+    public class PacketReader : BinaryReader
+    {
+        public PacketReader()
+            : base(new MemoryStream())
+        {
+        }
+
+        /// <summary>Length of the current packet.</summary>
+        public int Length => (int)BaseStream.Length;
+
+        /// <summary>Read position.</summary>
+        public int Position
+        {
+            get { return (int)BaseStream.Position; }
+            set { BaseStream.Position = value; }
+        }
+
+        internal void Load(byte[] bytes)
+        {
+            var stream = (MemoryStream)BaseStream;
+            stream.SetLength(0);
+            stream.Write(bytes, 0, bytes.Length);
+            stream.Position = 0;
+        }
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in internals for XNA 4.0's network sessions: the in-process session that all
+// NetworkSession views share, its members, packets and already-completed async results.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Microsoft.Xna.Framework.GamerServices;
+
+namespace Microsoft.Xna.Framework.Net
+{
+    /// <summary>One session, shared by every view (machine) taking part.</summary>
+    internal class SharedSession
+    {
+        public NetworkSessionType Type;
+        public int MaxGamers;
+        public NetworkSessionState State = NetworkSessionState.Lobby;
+        public bool Ended;
+        public SessionMember HostMember;
+        public byte NextId;
+        public readonly List<SessionMember> Members = new List<SessionMember>();
+        public readonly List<NetworkSession> Views = new List<NetworkSession>();
+    }
+
+    /// <summary>One gamer in a shared session, owned by the view it joined through.</summary>
+    internal class SessionMember
+    {
+        public SharedSession Shared;
+        public NetworkSession Owner;
+        public SignedInGamer SignedIn;
+        public string Gamertag;
+        public byte Id;
+    }
+
+    /// <summary>A sent packet: its sender and a private copy of its bytes.</summary>
+    internal class Packet
+    {
+        public readonly SessionMember Sender;
+        public readonly byte[] Data;
+
+        public Packet(SessionMember sender, byte[] data)
+        {
+            Sender = sender;
+            Data = data;
+        }
+    }
+
+    /// <summary>An async result that is complete on creation, holding a value or an error.</summary>
+    internal class CompletedResult : IAsyncResult
+    {
+        private ManualResetEvent waitHandle;
+
+        public CompletedResult(object asyncState, object value, Exception error)
+        {
+            AsyncState = asyncState;
+            Value = value;
+            Error = error;
+        }
+
+        public object Value { get; }
+        public Exception Error { get; }
+        public object AsyncState { get; }
+        public bool IsCompleted => true;
+        public bool CompletedSynchronously => true;
+        public WaitHandle AsyncWaitHandle => waitHandle ??= new ManualResetEvent(true);
+    }
+}
