@@ -92,6 +92,8 @@ namespace Avatar_Gold_Grab_Christmas
             else
                 player.initiateGamer(gamer);
             GlobalProperties.positionAvatars(player);
+            // A new gamer starts with no press from whoever sat here before.
+            player.PlayerObjectInput = PlayerObjectInput.Empty;
             gamer.Tag = playerData;
             setSeatFields(player.positionNr, gamer);
             return player;

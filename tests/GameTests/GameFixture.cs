@@ -6,6 +6,7 @@ using Avatar_Gold_Grab_Christmas;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
 using Xunit;
 
 // The game's window takes the X server's keys while QuitTest runs a game of its own.
@@ -203,14 +204,25 @@ namespace GameTests
         protected static void Step(float seconds)
         {
             for (float t = 0; t < seconds; t += 0.016f)
-                WorldManager.world.Update(0.016f, false);
+                StepOnce();
         }
 
         private protected static void StepUntil(GameManager.SceneState scene)
         {
             for (int i = 0; i < 2000 && GameManager.sceneState != scene; i++)
-                WorldManager.world.Update(0.016f, false);
+                StepOnce();
             Assert.Equal(scene, GameManager.sceneState);
+        }
+
+        /// <summary>
+        /// The session the game plays in, if any, delivers its packets, then the world moves on.
+        /// </summary>
+        static void StepOnce()
+        {
+            NetworkSession session = (NetworkSession)GlobalProperties.game.Services.GetService(typeof(NetworkSession));
+            if (session != null)
+                session.Update();
+            WorldManager.world.Update(0.016f, false);
         }
     }
 }
