@@ -65,6 +65,7 @@ namespace Avatar_Gold_Grab_Christmas
             // Outside live multiplayer this may be null, which makes HandleInput fall back to
             // polling all four local pads.
             this.networkSession = networkSession;
+            world = WorldManager.world;
 
             if (GlobalProperties.liveMultiplayer)
             {

@@ -58,12 +58,7 @@ namespace Avatar_Gold_Grab_Christmas
             }
             catch (Exception exception)
             {
-                ScreenControl.MessageBox.setMessage(NetworkErrorScreen.GetErrorMessage(exception), false);
-                ScreenControl.setActive("messageBoxScreen");
-                ScreenControl.setInputDistinct("messageBoxScreen");
-                EffectManager.activateCoveredEffect();
-                ScreenControl.MessageBox.Accepted += BackToCreateAndFind;
-                ScreenControl.MessageBox.Cancelled += BackToCreateAndFind;
+                NetworkErrorScreen.ShowErrorMessage(exception, BackToCreateAndFind);
             }
         }
 

@@ -29,6 +29,20 @@ namespace Avatar_Gold_Grab_Christmas
                 message = Message;
         }
 
+        /// <summary>
+        /// Shows the message for a network failure over the dimmed screen; closed runs when the box
+        /// is closed either way, and must unsubscribe itself.
+        /// </summary>
+        public static void ShowErrorMessage(Exception exception, EventHandler<PlayerIndexEventArgs> closed)
+        {
+            ScreenControl.MessageBox.setMessage(GetErrorMessage(exception), false);
+            ScreenControl.setActive("messageBoxScreen");
+            ScreenControl.setInputDistinct("messageBoxScreen");
+            EffectManager.activateCoveredEffect();
+            ScreenControl.MessageBox.Accepted += closed;
+            ScreenControl.MessageBox.Cancelled += closed;
+        }
+
         public static string GetErrorMessage(Exception exception)
         {
             // The game must be restarted if privileges were revoked.

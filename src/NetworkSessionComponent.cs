@@ -101,12 +101,7 @@ namespace Avatar_Gold_Grab_Christmas
             }
             catch (Exception exception)
             {
-                ScreenControl.MessageBox.setMessage(NetworkErrorScreen.GetErrorMessage(exception), false);
-                ScreenControl.setActive("messageBoxScreen");
-                ScreenControl.setInputDistinct("messageBoxScreen");
-                EffectManager.activateCoveredEffect();
-                ScreenControl.MessageBox.Accepted += BackToMainMenu;
-                ScreenControl.MessageBox.Cancelled += BackToMainMenu;
+                NetworkErrorScreen.ShowErrorMessage(exception, BackToMainMenu);
             }
         }
 

@@ -116,8 +116,13 @@ namespace Avatar_Gold_Grab_Christmas
             GlobalProperties.lobbySpritesOk = true;
         }
 
+        /// <summary>
+        /// Draws nothing once the lobby is left, though the sprites stay built.
+        /// </summary>
         public static void DrawLobbySprites(SpriteBatch spriteBatch)
         {
+            if (!GlobalProperties.lobby)
+                return;
             SpriteFont font = GlobalProperties.nameFont;
             float size = GlobalProperties.getSize();
             for (int i = 0; i < 4; i++)

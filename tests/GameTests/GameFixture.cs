@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Avatar_Gold_Grab_Christmas;
 using Microsoft.Xna.Framework;
@@ -111,6 +112,16 @@ namespace GameTests
         {
             for (int i = 0; i < count; i++)
                 fixture.Game.RunOneFrame();
+        }
+
+        private protected static PlayerObject Seat(int seat)
+        {
+            return GlobalProperties.playerList.Single(p => p.PlayerObject.positionNr == seat).PlayerObject;
+        }
+
+        protected static string[] Entries(GameScreen screen)
+        {
+            return ((MenuScreen)screen).menuEntries.Select(e => e.Text).ToArray();
         }
 
         protected static InputState KeyPress(params Keys[] keys)

@@ -13,16 +13,6 @@ namespace GameTests
     {
         public GameplayTests(GameFixture fixture) : base(fixture) { }
 
-        static PlayerObject Seat(int seat)
-        {
-            return GlobalProperties.playerList.Single(p => p.PlayerObject.positionNr == seat).PlayerObject;
-        }
-
-        static string[] Entries(MenuScreen screen)
-        {
-            return screen.menuEntries.Select(e => e.Text).ToArray();
-        }
-
         [Fact]
         public void SinglePlayerGameIsPlayedToFiveGoldAndTheGameOverMenu()
         {

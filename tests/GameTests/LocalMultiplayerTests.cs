@@ -14,11 +14,6 @@ namespace GameTests
     {
         public LocalMultiplayerTests(GameFixture fixture) : base(fixture) { }
 
-        static PlayerObject Seat(int seat)
-        {
-            return GlobalProperties.playerList.Single(p => p.PlayerObject.positionNr == seat).PlayerObject;
-        }
-
         void StartLocalLobby()
         {
             StartAtMainMenu();

@@ -18,11 +18,6 @@ namespace GameTests
     {
         public MenuTests(GameFixture fixture) : base(fixture) { }
 
-        static string[] Entries(GameScreen screen)
-        {
-            return ((MenuScreen)screen).menuEntries.Select(e => e.Text).ToArray();
-        }
-
         string RecordFile()
         {
             return Path.Combine(fixture.saveFolder, "EasyStorage", GlobalSave.containerName, GlobalSave.fileName_options);

@@ -17,16 +17,6 @@ namespace GameTests
     {
         public NetworkTests(GameFixture fixture) : base(fixture) { }
 
-        static PlayerObject Seat(int seat)
-        {
-            return GlobalProperties.playerList.Single(p => p.PlayerObject.positionNr == seat).PlayerObject;
-        }
-
-        static string[] Entries(MenuScreen screen)
-        {
-            return screen.menuEntries.Select(e => e.Text).ToArray();
-        }
-
         static SignedInGamer OtherGamer()
         {
             return SignedInGamer.SignIn(PlayerIndex.Two, "Other", true, true);
