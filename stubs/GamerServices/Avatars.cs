@@ -36,15 +36,26 @@ namespace Microsoft.Xna.Framework.GamerServices
     {
         static readonly TimeSpan ClipLength = TimeSpan.FromSeconds(2);
 
+        readonly TimeSpan length;
+
         public AvatarAnimation(AvatarAnimationPreset animationPreset)
+            : this(ClipLength)
         {
+        }
+
+        /// <summary>
+        /// A clip of the given length; custom clips play through this.
+        /// </summary>
+        protected AvatarAnimation(TimeSpan length)
+        {
+            this.length = length;
         }
 
         public TimeSpan CurrentPosition { get; set; }
 
         public TimeSpan Length
         {
-            get { return ClipLength; }
+            get { return length; }
         }
 
         /// <summary>

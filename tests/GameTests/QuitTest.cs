@@ -31,10 +31,10 @@ namespace GameTests
                 try
                 {
                     string window = Xdotool("search --sync --onlyvisible --pid " + game.Id).Split('\n')[0];
-                    Xdotool("windowactivate --sync " + window + " sleep 3");
+                    Xdotool("windowactivate --sync " + window + " sleep 5");
                     // The save device, then Escape on the main menu and Enter on the quit box.
                     foreach (string key in new[] { "Return", "Escape", "Return" })
-                        Xdotool("keydown " + key + " sleep 0.2 keyup " + key + " sleep 1");
+                        Xdotool("keydown " + key + " sleep 0.2 keyup " + key + " sleep 1.5");
                     Assert.True(game.WaitForExit(20000), "the game is still running");
                 }
                 finally
