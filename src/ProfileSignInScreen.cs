@@ -17,7 +17,6 @@ namespace Avatar_Gold_Grab_Christmas
         public event EventHandler<EventArgs> ProfileSignedIn;
         public event EventHandler<EventArgs> NoGoldAcces;
 
-        NetworkSessionType sessionType;
         bool onlineOnly;
 
         public ProfileSignInScreen(string name)
@@ -31,7 +30,6 @@ namespace Avatar_Gold_Grab_Christmas
         /// </summary>
         public void specialActivation(NetworkSessionType sessionType, bool onlineOnly)
         {
-            this.sessionType = sessionType;
             this.onlineOnly = onlineOnly;
             Activate();
         }

@@ -10,7 +10,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     /// </summary>
     public enum AvatarAnimationPreset
     {
-        Idle = 0,
         Celebrate = 25,
         Clap = 26,
         Wave = 27,

@@ -20,15 +20,6 @@ namespace Microsoft.Xna.Framework.Net
             View = view;
             Member = member;
         }
-
-        /// <summary>True if this gamer plays on the viewing machine.</summary>
-        public bool IsLocal => Member.Owner == View;
-
-        /// <summary>True if this gamer is the session's host.</summary>
-        public bool IsHost => Member == Member.Shared.HostMember;
-
-        /// <summary>Session-wide id of this gamer.</summary>
-        public byte Id => Member.Id;
     }
 
     /// <summary>A gamer playing on the viewing machine; can send and receive packets.</summary>
@@ -92,12 +83,10 @@ namespace Microsoft.Xna.Framework.Net
             Shared = shared;
             LocalGamers = localGamers;
             HostGamertag = shared.HostMember.Gamertag;
-            CurrentGamerCount = shared.Members.Count;
-            OpenPublicGamerSlots = shared.MaxGamers - CurrentGamerCount;
+            OpenPublicGamerSlots = shared.MaxGamers - shared.Members.Count;
         }
 
         public string HostGamertag { get; }
-        public int CurrentGamerCount { get; }
         public int OpenPublicGamerSlots { get; }
     }
 
@@ -109,8 +98,9 @@ namespace Microsoft.Xna.Framework.Net
         {
         }
 
-        public bool IsDisposed { get; private set; }
-
-        public void Dispose() => IsDisposed = true;
+        /// <summary>Nothing to release in this process.</summary>
+        public void Dispose()
+        {
+        }
     }
 }

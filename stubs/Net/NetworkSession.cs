@@ -15,8 +15,6 @@ namespace Microsoft.Xna.Framework.Net
 
         private readonly SharedSession shared;
         private readonly Dictionary<SessionMember, NetworkGamer> gamers = new Dictionary<SessionMember, NetworkGamer>();
-        private readonly List<NetworkGamer> all = new List<NetworkGamer>();
-        private readonly List<NetworkGamer> remote = new List<NetworkGamer>();
         private readonly List<LocalNetworkGamer> local = new List<LocalNetworkGamer>();
         private readonly Queue<Action> events = new Queue<Action>();
         internal readonly List<Packet> Staged = new List<Packet>();
@@ -25,8 +23,6 @@ namespace Microsoft.Xna.Framework.Net
         {
             this.shared = shared;
             IsHost = isHost;
-            AllGamers = new GamerCollection<NetworkGamer>(all);
-            RemoteGamers = new GamerCollection<NetworkGamer>(remote);
             LocalGamers = new GamerCollection<LocalNetworkGamer>(local);
         }
 
@@ -40,18 +36,13 @@ namespace Microsoft.Xna.Framework.Net
         public event EventHandler<GameEndedEventArgs> GameEnded;
         public event EventHandler<NetworkSessionEndedEventArgs> SessionEnded;
 
-        public NetworkSessionType SessionType => shared.Type;
         public NetworkSessionState SessionState => shared.State;
 
         /// <summary>True if this view created the session.</summary>
         public bool IsHost { get; }
 
-        public NetworkGamer Host => GamerFor(shared.HostMember);
         public GamerCollection<LocalNetworkGamer> LocalGamers { get; }
-        public GamerCollection<NetworkGamer> AllGamers { get; }
-        public GamerCollection<NetworkGamer> RemoteGamers { get; }
-        public int MaxGamers => shared.MaxGamers;
-        public bool IsDisposed { get; private set; }
+        private bool isDisposed;
 
         /// <summary>Creates a session at once; the result is read with EndCreate.</summary>
         public static IAsyncResult BeginCreate(NetworkSessionType sessionType, IEnumerable<SignedInGamer> localGamers,
@@ -112,7 +103,7 @@ namespace Microsoft.Xna.Framework.Net
         public static void SimulateInviteAccepted(SignedInGamer gamer, NetworkSession invitingSession)
         {
             invited = invitingSession.shared;
-            InviteAccepted?.Invoke(null, new InviteAcceptedEventArgs(gamer, false));
+            InviteAccepted?.Invoke(null, new InviteAcceptedEventArgs(gamer));
         }
 
         /// <summary>Host only: moves the session from the lobby to playing.</summary>
@@ -130,7 +121,7 @@ namespace Microsoft.Xna.Framework.Net
         /// <summary>Delivers this view's packets to its local gamers and raises its queued events.</summary>
         public void Update()
         {
-            if (IsDisposed)
+            if (isDisposed)
                 return;
             foreach (Packet packet in Staged)
             {
@@ -138,23 +129,23 @@ namespace Microsoft.Xna.Framework.Net
                     gamer.Inbox.Enqueue(packet);
             }
             Staged.Clear();
-            while (events.Count > 0 && !IsDisposed)
+            while (events.Count > 0 && !isDisposed)
                 events.Dequeue()();
         }
 
         /// <summary>Leaves the session; a host leaving ends it for everyone.</summary>
         public void Dispose()
         {
-            if (IsDisposed)
+            if (isDisposed)
                 return;
-            IsDisposed = true;
+            isDisposed = true;
             shared.Views.Remove(this);
             if (IsHost)
             {
                 shared.Ended = true;
                 shared.State = NetworkSessionState.Ended;
                 sessions.Remove(shared);
-                var args = new NetworkSessionEndedEventArgs(NetworkSessionEndReason.HostEndedSession);
+                var args = new NetworkSessionEndedEventArgs();
                 foreach (NetworkSession view in shared.Views)
                     view.events.Enqueue(() => view.Raise(view.SessionEnded, args));
                 return;
@@ -188,7 +179,7 @@ namespace Microsoft.Xna.Framework.Net
         {
             CheckAvailable();
             var list = new List<SignedInGamer>(localGamers);
-            if (type == NetworkSessionType.PlayerMatch || type == NetworkSessionType.Ranked)
+            if (type == NetworkSessionType.PlayerMatch)
             {
                 foreach (SignedInGamer gamer in list)
                 {
@@ -223,7 +214,7 @@ namespace Microsoft.Xna.Framework.Net
             {
                 var member = new SessionMember
                 {
-                    Shared = session, Owner = view, SignedIn = gamer, Gamertag = gamer.Gamertag, Id = session.NextId++
+                    Shared = session, Owner = view, SignedIn = gamer, Gamertag = gamer.Gamertag
                 };
                 session.Members.Add(member);
                 foreach (NetworkSession other in session.Views)
@@ -254,7 +245,7 @@ namespace Microsoft.Xna.Framework.Net
             var completed = (CompletedResult)result;
             if (completed.Error != null)
                 throw completed.Error;
-            return completed.Value;
+            return completed.Result;
         }
 
         private void ChangeState(NetworkSessionState state, Action<NetworkSession> queue)
@@ -274,19 +265,14 @@ namespace Microsoft.Xna.Framework.Net
                 ? new LocalNetworkGamer(this, member)
                 : new NetworkGamer(this, member);
             gamers[member] = gamer;
-            all.Add(gamer);
             if (gamer is LocalNetworkGamer)
                 local.Add((LocalNetworkGamer)gamer);
-            else
-                remote.Add(gamer);
             events.Enqueue(() => Raise(GamerJoined, new GamerJoinedEventArgs(gamer)));
         }
 
         private void RemoveMember(SessionMember member)
         {
             NetworkGamer gamer = GamerFor(member);
-            all.Remove(gamer);
-            remote.Remove(gamer);
             events.Enqueue(() => Raise(GamerLeft, new GamerLeftEventArgs(gamer)));
         }
     }

@@ -8,19 +8,13 @@ namespace Microsoft.Xna.Framework.Net
     /// <summary>Kind of network session.</summary>
     public enum NetworkSessionType
     {
-        Local, SystemLink, PlayerMatch, Ranked
+        Local, PlayerMatch
     }
 
     /// <summary>Phase a session is in.</summary>
     public enum NetworkSessionState
     {
         Lobby, Playing, Ended
-    }
-
-    /// <summary>Why a session ended.</summary>
-    public enum NetworkSessionEndReason
-    {
-        ClientSignedOut, HostEndedSession, RemovedByHost, Disconnected
     }
 
     /// <summary>Why a join failed.</summary>
@@ -32,7 +26,7 @@ namespace Microsoft.Xna.Framework.Net
     /// <summary>Delivery options for a packet (all behave alike here).</summary>
     public enum SendDataOptions
     {
-        None, Reliable, InOrder, ReliableInOrder, Chat
+        InOrder
     }
 
     /// <summary>Session search/creation properties (unused here; always passed null).</summary>
@@ -109,24 +103,16 @@ namespace Microsoft.Xna.Framework.Net
     /// <summary>The session ended.</summary>
     public class NetworkSessionEndedEventArgs : EventArgs
     {
-        public NetworkSessionEndedEventArgs(NetworkSessionEndReason endReason)
-        {
-            EndReason = endReason;
-        }
-
-        public NetworkSessionEndReason EndReason { get; }
     }
 
     /// <summary>A signed-in gamer accepted an invite.</summary>
     public class InviteAcceptedEventArgs : EventArgs
     {
-        public InviteAcceptedEventArgs(SignedInGamer gamer, bool isCurrentSession)
+        public InviteAcceptedEventArgs(SignedInGamer gamer)
         {
             Gamer = gamer;
-            IsCurrentSession = isCurrentSession;
         }
 
         public SignedInGamer Gamer { get; }
-        public bool IsCurrentSession { get; }
     }
 }

@@ -12,16 +12,6 @@ namespace Microsoft.Xna.Framework.Net
         {
         }
 
-        /// <summary>Bytes written so far.</summary>
-        public int Length => (int)BaseStream.Length;
-
-        /// <summary>Write position.</summary>
-        public int Position
-        {
-            get { return (int)BaseStream.Position; }
-            set { BaseStream.Position = value; }
-        }
-
         internal byte[] TakeBytes()
         {
             var stream = (MemoryStream)BaseStream;
@@ -42,13 +32,6 @@ namespace Microsoft.Xna.Framework.Net
 
         /// <summary>Length of the current packet.</summary>
         public int Length => (int)BaseStream.Length;
-
-        /// <summary>Read position.</summary>
-        public int Position
-        {
-            get { return (int)BaseStream.Position; }
-            set { BaseStream.Position = value; }
-        }
 
         internal void Load(byte[] bytes)
         {

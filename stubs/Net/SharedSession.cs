@@ -2,7 +2,6 @@
 // NetworkSession views share, its members, packets and already-completed async results.
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using Microsoft.Xna.Framework.GamerServices;
 
 namespace Microsoft.Xna.Framework.Net
@@ -15,7 +14,6 @@ namespace Microsoft.Xna.Framework.Net
         public NetworkSessionState State = NetworkSessionState.Lobby;
         public bool Ended;
         public SessionMember HostMember;
-        public byte NextId;
         public readonly List<SessionMember> Members = new List<SessionMember>();
         public readonly List<NetworkSession> Views = new List<NetworkSession>();
     }
@@ -27,7 +25,6 @@ namespace Microsoft.Xna.Framework.Net
         public NetworkSession Owner;
         public SignedInGamer SignedIn;
         public string Gamertag;
-        public byte Id;
     }
 
     /// <summary>A sent packet: its sender and a private copy of its bytes.</summary>
@@ -43,23 +40,15 @@ namespace Microsoft.Xna.Framework.Net
         }
     }
 
-    /// <summary>An async result that is complete on creation, holding a value or an error.</summary>
-    internal class CompletedResult : IAsyncResult
+    /// <summary>A completed async result that may hold the call's error instead of its value.</summary>
+    internal class CompletedResult : CompletedAsyncResult
     {
-        private ManualResetEvent waitHandle;
-
         public CompletedResult(object asyncState, object value, Exception error)
+            : base(value, asyncState)
         {
-            AsyncState = asyncState;
-            Value = value;
             Error = error;
         }
 
-        public object Value { get; }
         public Exception Error { get; }
-        public object AsyncState { get; }
-        public bool IsCompleted => true;
-        public bool CompletedSynchronously => true;
-        public WaitHandle AsyncWaitHandle => waitHandle ??= new ManualResetEvent(true);
     }
 }
