@@ -337,48 +337,38 @@ namespace Avatar_Gold_Grab_Christmas
 
         #region Seat fields
 
-        static ref int Gold(int seat)
+        /// <summary>
+        /// The one of four per-seat fields that belongs to the seat.
+        /// </summary>
+        static ref T SeatField<T>(int seat, ref T seat1, ref T seat2, ref T seat3, ref T seat4)
         {
             switch (seat)
             {
-                case 1: return ref GlobalProperties.player1Gold;
-                case 2: return ref GlobalProperties.player2Gold;
-                case 3: return ref GlobalProperties.player3Gold;
-                default: return ref GlobalProperties.player4Gold;
+                case 1: return ref seat1;
+                case 2: return ref seat2;
+                case 3: return ref seat3;
+                default: return ref seat4;
             }
+        }
+
+        static ref int Gold(int seat)
+        {
+            return ref SeatField(seat, ref GlobalProperties.player1Gold, ref GlobalProperties.player2Gold, ref GlobalProperties.player3Gold, ref GlobalProperties.player4Gold);
         }
 
         static ref int GOPosition(int seat)
         {
-            switch (seat)
-            {
-                case 1: return ref GlobalProperties.player1GOPosition;
-                case 2: return ref GlobalProperties.player2GOPosition;
-                case 3: return ref GlobalProperties.player3GOPosition;
-                default: return ref GlobalProperties.player4GOPosition;
-            }
+            return ref SeatField(seat, ref GlobalProperties.player1GOPosition, ref GlobalProperties.player2GOPosition, ref GlobalProperties.player3GOPosition, ref GlobalProperties.player4GOPosition);
         }
 
         static ref bool BotPushed(int seat)
         {
-            switch (seat)
-            {
-                case 1: return ref GlobalProperties.bot1Pushed;
-                case 2: return ref GlobalProperties.bot2Pushed;
-                case 3: return ref GlobalProperties.bot3Pushed;
-                default: return ref GlobalProperties.bot4Pushed;
-            }
+            return ref SeatField(seat, ref GlobalProperties.bot1Pushed, ref GlobalProperties.bot2Pushed, ref GlobalProperties.bot3Pushed, ref GlobalProperties.bot4Pushed);
         }
 
         static ref int BotDelay(int seat)
         {
-            switch (seat)
-            {
-                case 1: return ref GlobalProperties.bot1DelayToPush;
-                case 2: return ref GlobalProperties.bot2DelayToPush;
-                case 3: return ref GlobalProperties.bot3DelayToPush;
-                default: return ref GlobalProperties.bot4DelayToPush;
-            }
+            return ref SeatField(seat, ref GlobalProperties.bot1DelayToPush, ref GlobalProperties.bot2DelayToPush, ref GlobalProperties.bot3DelayToPush, ref GlobalProperties.bot4DelayToPush);
         }
 
         #endregion
