@@ -57,6 +57,7 @@ namespace Avatar_Gold_Grab_Christmas
         public static void Initialize(ContentManager content)
         {
             menuSong = content.Load<SoundEffect>("audio\\music\\menuSong");
+            gameOnSong = content.Load<SoundEffect>("audio\\music\\gameOnSong");
             winnerSound = content.Load<SoundEffect>("audio\\soundEffect\\Winner");
 
             hitIt = content.Load<SoundEffect>("audio\\soundEffect\\hitIt");
@@ -71,8 +72,8 @@ namespace Avatar_Gold_Grab_Christmas
             goodHitSound = content.Load<SoundEffect>("audio\\soundEffect\\Bra_Traeff");
             badHitSound = content.Load<SoundEffect>("audio\\soundEffect\\InteBra_Traeff");
 
-            // MediaPlayer volume applies to Song playback only; SoundEffect cues and their
-            // instances do not follow it.
+            // MediaPlayer volume applies to Song playback only; the instance PlayMusic holds gets
+            // the music level from SetMusicInstanceVolume, and playSoundEffect cues stay at full.
             MediaPlayer.Volume = musicVolume;
         }
 
@@ -221,8 +222,18 @@ namespace Avatar_Gold_Grab_Christmas
                 default:
                     break;
             }
+            SetMusicInstanceVolume();
         }
 
+        /// <summary>
+        /// A SoundEffectInstance follows neither MediaPlayer.Volume nor IsMuted, so the held
+        /// instance is given the music level here, or silence while muted.
+        /// </summary>
+        private static void SetMusicInstanceVolume()
+        {
+            if (soundEffectInstanceInUse != null)
+                soundEffectInstanceInUse.Volume = MediaPlayer.IsMuted ? 0.0f : musicVolume;
+        }
         
 
         public static void SetMusic(int state)
@@ -237,9 +248,10 @@ namespace Avatar_Gold_Grab_Christmas
         public static void SetMusicVolume(float volume)
         {
             MediaPlayer.IsMuted = false;
-            musicVolume = MathHelper.Clamp(musicVolume, 0.0f, 1.0f);
             musicVolume += volume;
+            musicVolume = MathHelper.Clamp(musicVolume, 0.0f, 1.0f);
             MediaPlayer.Volume = musicVolume;
+            SetMusicInstanceVolume();
         }
 
         /// <summary>
@@ -249,6 +261,7 @@ namespace Avatar_Gold_Grab_Christmas
         {
             if (!MediaPlayer.IsMuted) { MediaPlayer.IsMuted = true; }
             else{MediaPlayer.IsMuted = false;}
+            SetMusicInstanceVolume();
         }
     }
 }

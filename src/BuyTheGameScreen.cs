@@ -64,6 +64,7 @@ namespace Avatar_Gold_Grab_Christmas
             // entry is handed over as its controller first.
             ScreenControl.ProfileSignInScreen.ControllingPlayer = e.PlayerIndex;
             ScreenControl.ProfileSignInScreen.specialActivation(NetworkSessionType.PlayerMatch, true);
+            ScreenControl.ProfileSignInScreen.ProfileSignedIn -= ProfileSignInEvent;
             ScreenControl.ProfileSignInScreen.ProfileSignedIn += ProfileSignInEvent;
         }
 

@@ -104,8 +104,8 @@ namespace Avatar_Gold_Grab_Christmas
 
         public static void setPosition(float x, float y, float z)
         {
-            // Update sets cameraSteeringOn to true and never clears it, so after the first Update
-            // this follow block is skipped and only the shake still applies.
+            // While the debug steering of Update is on, this follow block is skipped and only the
+            // shake still applies.
             if (!cameraSteeringOn)
             {
                 // The order of these clamps matters. z is first raised to quizDist, then x is kept
@@ -185,8 +185,9 @@ namespace Avatar_Gold_Grab_Christmas
             rightStickX = rightStick.X;
             rightStickY = rightStick.Y;
 
-            // From now on setPosition no longer moves the camera toward the wanted position.
-            cameraSteeringOn = true;
+            // While the camera is steered by hand, setPosition no longer moves it toward the
+            // wanted position.
+            cameraSteeringOn = setCameraPositionManual;
 
             // Debug steering from pad one. The step is the same size whenever a stick is tilted,
             // however far it is pushed.

@@ -152,8 +152,7 @@ namespace Avatar_Gold_Grab_Christmas
 
         /// <summary>
         /// Draw passes this together with RelativeCenter as origin, so the sprite is drawn centred
-        /// on worldLocation. WorldRectangle and BoundingBoxRect instead start their rectangles at
-        /// worldLocation.
+        /// on worldLocation. WorldRectangle instead starts its rectangle at worldLocation.
         /// </summary>
         public Vector2 ScreenCenter
         {
@@ -174,21 +173,22 @@ namespace Avatar_Gold_Grab_Christmas
         {
             get
             {
-                return worldLocation + RelativeCenter;
+                return worldLocation;
             }
         }
 
         /// <summary>
-        /// Padding is removed from both sides. A 64-pixel-wide frame with BoundingXPadding 8 gives
-        /// a box starting 8 pixels in and 48 pixels wide.
+        /// The frame around the drawn centre, with padding removed from both sides. A
+        /// 64-pixel-wide frame with BoundingXPadding 8 gives a box starting 8 pixels in and 48
+        /// pixels wide.
         /// </summary>
         public Rectangle BoundingBoxRect
         {
             get
             {
                 return new Rectangle(
-                    (int)worldLocation.X + BoundingXPadding,
-                    (int)worldLocation.Y + BoundingYPadding,
+                    (int)(worldLocation.X - RelativeCenter.X) + BoundingXPadding,
+                    (int)(worldLocation.Y - RelativeCenter.Y) + BoundingYPadding,
                     spriteSheet.SourceRectangle(spriteIndex).Width - BoundingXPadding * 2,
                     spriteSheet.SourceRectangle(spriteIndex).Height - BoundingYPadding * 2);
             }
@@ -207,8 +207,8 @@ namespace Avatar_Gold_Grab_Christmas
         }
 
         /// <summary>
-        /// Uses WorldCenter, which is worldLocation plus half the frame size. The comparison is
-        /// strict, so circles that exactly touch do not collide.
+        /// Uses WorldCenter, the drawn centre. The comparison is strict, so circles that exactly
+        /// touch do not collide.
         /// </summary>
         public bool IsCircleColliding(Vector2 otherCenter, float otherRadius)
         {
@@ -233,7 +233,7 @@ namespace Avatar_Gold_Grab_Christmas
 
         /// <summary>
         /// Alpha moves by alphaChangeRate per update call, not per second. A forward fade that
-        /// starts below targetPower never changes and never deactivates.
+        /// starts at or below targetPower deactivates at once.
         /// </summary>
         public virtual void Update(GameTime gameTime)
         {
@@ -257,9 +257,9 @@ namespace Avatar_Gold_Grab_Christmas
                 }
 
 
-                // A forward fade ends only on exact equality. For a target of 0 the Max(0, …)
-                // clamp guarantees alpha lands on 0.
-                if (alphaLevel == targetPower && reverseFading == false)
+                // A forward fade ends once alpha reaches or passes the target; float steps seldom
+                // land on a target such as 0.5 exactly.
+                if (alphaLevel <= targetPower && reverseFading == false)
                     active = false;
 
                 float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -310,16 +310,14 @@ namespace Avatar_Gold_Grab_Christmas
                 }
                 else if (filler)
                 {
-                    // filledValue is a percentage, but Width / 100 is integer division done first.
-                    // A 250-pixel frame at 50 shows 100 source pixels, not 125, and frames
-                    // narrower than 100 pixels show nothing.
+                    // filledValue is a percentage of the frame width.
                     spriteBatch.Draw(this.spriteSheet.Texture,
                                 new Rectangle((int)ScreenCenter.X, (int)ScreenCenter.Y,
-                                (int)((spriteSheet.SourceRectangle(spriteIndex).Width / 100) * (filledValue * GlobalSize)),
+                                (int)((spriteSheet.SourceRectangle(spriteIndex).Width / 100f) * (filledValue * GlobalSize)),
                                 (int)(spriteSheet.SourceRectangle(spriteIndex).Height * GlobalSize)),
                                 new Rectangle(spriteSheet.SourceRectangle(spriteIndex).X,
                                 spriteSheet.SourceRectangle(spriteIndex).Y,
-                                (spriteSheet.SourceRectangle(spriteIndex).Width / 100) * filledValue,
+                                spriteSheet.SourceRectangle(spriteIndex).Width * filledValue / 100,
                                 spriteSheet.SourceRectangle(spriteIndex).Height),
                             targetColor * alphaLevel,
                             rotation,

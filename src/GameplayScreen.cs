@@ -85,7 +85,9 @@ namespace Avatar_Gold_Grab_Christmas
         /// </summary>
         public override void LoadContent(ContentManager content)
         {
-            gameFont = content.Load<SpriteFont>("Fonts/AJ");
+            // A manager of its own, so UnloadContent frees this screen's content and not the game's.
+            this.content = new ContentManager(content.ServiceProvider, content.RootDirectory);
+            gameFont = this.content.Load<SpriteFont>("Fonts/AJ");
         }
 
         public override void UnloadContent()

@@ -103,6 +103,7 @@ namespace Avatar_Gold_Grab_Christmas
                 // loop draws again.
                 loadAndSaveThreadExit.Set();
                 loadAndSaveThread.Join();
+                loadAndSaveThreadExit.Close();
             }
             // Keeps the time spent blocking here from being treated as one long frame.
             GlobalProperties.avatarGoldGrab.ResetElapsedTime();
@@ -170,7 +171,8 @@ namespace Avatar_Gold_Grab_Christmas
         }
 
         /// <summary>
-        /// Called on the worker thread with the SpriteBatch created in StartLoading.
+        /// Called on the worker thread with the SpriteBatch created in StartLoading; presents the
+        /// frame itself, since the game's own Draw does not run while loading.
         /// </summary>
         public static void Draw(GameTime gameTime)
         { 
@@ -179,6 +181,7 @@ namespace Avatar_Gold_Grab_Christmas
             Menu.Draw(spriteBatch, "loadingBarEmpty");
             Menu.Draw(spriteBatch, "loadingBarFilled");            
             spriteBatch.End();           
+            graphicsDevice.Present();
 
         }
 

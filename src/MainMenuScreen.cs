@@ -196,8 +196,9 @@ namespace Avatar_Gold_Grab_Christmas
             {
             GlobalProperties.setGameType("singlePlayer");
             ScreenControl.ProfileSignInScreen.ControllingPlayer = e.PlayerIndex;
-            // Subscribed on each selection and removed in ProfileSignInEvent. If sign-in never
-            // completes, a second selection adds a second handler.
+            // Subscribed on each selection and removed in ProfileSignInEvent. Removing it first
+            // keeps a second selection, before sign-in completes, from adding a second handler.
+            ScreenControl.ProfileSignInScreen.ProfileSignedIn -= ProfileSignInEvent;
             ScreenControl.ProfileSignInScreen.ProfileSignedIn += new EventHandler<EventArgs>(ProfileSignInEvent);
             ScreenControl.ProfileSignInScreen.specialActivation(NetworkSessionType.Local, false);
             }

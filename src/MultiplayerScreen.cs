@@ -97,8 +97,9 @@ namespace Avatar_Gold_Grab_Christmas
 
                     ScreenControl.ProfileSignInScreen.specialActivation(NetworkSessionType.Local, false);
                     ScreenControl.ProfileSignInScreen.ControllingPlayer = e.PlayerIndex;
-                    // The handler removes itself after one sign-in. Choosing local twice before
-                    // signing in subscribes it twice.
+                    // The handler removes itself after one sign-in; removing it first keeps a
+                    // second choice before signing in from subscribing it twice.
+                    ScreenControl.ProfileSignInScreen.ProfileSignedIn -= ProfileSignInEvent;
                     ScreenControl.ProfileSignInScreen.ProfileSignedIn += ProfileSignInEvent;
                 }
             }
@@ -127,8 +128,10 @@ namespace Avatar_Gold_Grab_Christmas
             ScreenControl.CreateOrFindSessionScreen.ControllingPlayer = playerIndex;
             ScreenControl.CreateOrFindSessionScreen.setCreateOrFindSession(NetworkSessionType.PlayerMatch);
             ScreenControl.ProfileSignInScreen.specialActivation(NetworkSessionType.PlayerMatch, true);
-            // Each handler removes only itself, so whichever of these two fires, the other stays
-            // subscribed.
+            // Whichever of these two fires removes both; removing them first keeps a second choice
+            // before either fires from subscribing them twice.
+            ScreenControl.ProfileSignInScreen.ProfileSignedIn -= ProfileSignInEventOnline;
+            ScreenControl.ProfileSignInScreen.NoGoldAcces -= NoGoldAccesMethod;
             ScreenControl.ProfileSignInScreen.ProfileSignedIn += ProfileSignInEventOnline;
             ScreenControl.ProfileSignInScreen.NoGoldAcces += NoGoldAccesMethod;
 
@@ -150,8 +153,9 @@ namespace Avatar_Gold_Grab_Christmas
             ScreenControl.MessageBox.Activate();
 
 
-            // Removed here so a later missing-privilege event does not open a second message box.
+            // Both removed here, so a later sign-in or missing-privilege event runs neither.
             ScreenControl.ProfileSignInScreen.NoGoldAcces -= NoGoldAccesMethod;
+            ScreenControl.ProfileSignInScreen.ProfileSignedIn -= ProfileSignInEventOnline;
         }
 
         /// <summary>
@@ -176,6 +180,7 @@ namespace Avatar_Gold_Grab_Christmas
             }
 
             ScreenControl.ProfileSignInScreen.ProfileSignedIn -= ProfileSignInEventOnline;
+            ScreenControl.ProfileSignInScreen.NoGoldAcces -= NoGoldAccesMethod;
         }
 
         /// <summary>

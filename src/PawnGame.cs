@@ -311,8 +311,8 @@ namespace Avatar_Gold_Grab_Christmas
             TimeSpan elapsed = gameTime.ElapsedGameTime;
 
             // With XNA's row-vector matrices the left-most factor applies first: scale, then
-            // rotation about Y, then translation to position.
-            world = Matrix.Identity * Matrix.CreateScale(scale) * Matrix.CreateRotationY(rotate) *  Matrix.CreateTranslation(position);
+            // rotation about Y (rotate is in degrees), then translation to position.
+            world = Matrix.Identity * Matrix.CreateScale(scale) * Matrix.CreateRotationY(MathHelper.ToRadians(rotate)) *  Matrix.CreateTranslation(position);
 
             Audio.Update(gameTime);
             EffectManager.Update(gameTime);

@@ -683,7 +683,7 @@ namespace Avatar_Gold_Grab_Christmas
 
             //load asynchron
             //ko se ajvatar naloasli se kliic LoadAvatarDescription -> da se renderer inicializira
-            AvatarDescription.BeginGetFromGamer(gamer, LoadAvatarDescription, null);
+            AvatarDescription.BeginGetFromGamer(gamer, LoadAvatarDescription, gamer);
         }
 
         private void UnloadAvatar()
@@ -697,13 +697,17 @@ namespace Avatar_Gold_Grab_Christmas
 
         /// <summary>
         /// This runs on the callback of the async avatar request. If the avatar description is
-        /// invalid, a random avatar is used instead, so the seat always has a renderer.
+        /// invalid, a random avatar is used instead, so the seat always has a renderer. A request
+        /// for a gamer who no longer holds the seat is dropped.
         /// </summary>
         private void LoadAvatarDescription(IAsyncResult result)
         {
             avatarInfo = AvatarDescription.EndGetFromGamer(result);
+            if (result.AsyncState != gamerIdentity)
+                return;
             if (avatarInfo.IsValid)
             {
+                UnloadAvatar();
                 avatarRend = new AvatarRenderer(avatarInfo);
 
                 avatarRend.Projection = Camera.projection;

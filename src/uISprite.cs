@@ -149,16 +149,16 @@ namespace Avatar_Gold_Grab_Christmas
 
         public Vector2 WorldCenter
         {
-            // Adds half the frame size to worldLocation, which is already drawn as the centre, so
-            // this point lies half a frame below and to the right of the drawn centre.
-            get { return worldLocation + RelativeCenter; }
+            // worldLocation is drawn as the frame's centre, so it is the centre for collisions too.
+            get { return worldLocation; }
         }
 
         public Rectangle BoundingBoxRect
         {
-            // Padding shrinks the box on both sides, so padding over half the frame size gives a
-            // negative width or height.
-            get { return new Rectangle((int)worldLocation.X + BoundingXPadding, (int)worldLocation.Y + BoundingYPadding, spriteSheet.SourceRectangle(spriteIndex).Width - BoundingXPadding * 2, spriteSheet.SourceRectangle(spriteIndex).Height - BoundingYPadding * 2); }
+            // Starts half a frame up and left of worldLocation, the drawn centre. Padding shrinks
+            // the box on both sides, so padding over half the frame size gives a negative width or
+            // height.
+            get { return new Rectangle((int)(worldLocation.X - RelativeCenter.X) + BoundingXPadding, (int)(worldLocation.Y - RelativeCenter.Y) + BoundingYPadding, spriteSheet.SourceRectangle(spriteIndex).Width - BoundingXPadding * 2, spriteSheet.SourceRectangle(spriteIndex).Height - BoundingYPadding * 2); }
         }
 
         //brukas för att kolla avståndet mellan objekten 
@@ -231,10 +231,10 @@ namespace Avatar_Gold_Grab_Christmas
             {
                 spriteBatch.Draw(spriteSheet.Texture,
                     new Rectangle((int)ScreenCenter.X, (int)ScreenCenter.Y,
-                    (int)(spriteSheet.SourceRectangle(spriteIndex).Width / 100 * filledValue * GlobalProperties.getSize()),
+                    (int)(spriteSheet.SourceRectangle(spriteIndex).Width / 100f * filledValue * GlobalProperties.getSize()),
                     (int)(spriteSheet.SourceRectangle(spriteIndex).Height * GlobalProperties.getSize())),
                     new Rectangle(spriteSheet.SourceRectangle(spriteIndex).X, spriteSheet.SourceRectangle(spriteIndex).Y,
-                    spriteSheet.SourceRectangle(spriteIndex).Width / 100 * filledValue, spriteSheet.SourceRectangle(spriteIndex).Height),
+                    spriteSheet.SourceRectangle(spriteIndex).Width * filledValue / 100, spriteSheet.SourceRectangle(spriteIndex).Height),
                     Color.White, rotation, RelativeCenter, 0, 0);
             }
             else

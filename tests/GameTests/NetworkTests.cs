@@ -282,6 +282,11 @@ namespace GameTests
                 SignedInGamer.SignIn(PlayerIndex.One, "NoGold", true, false);
                 GoLive();
                 AssertMessage(Resources.ErrorGamerPrivilege, ScreenControl.MultiplayerScreen);
+
+                // A later sign-in finds no handler of the refused live choice still waiting.
+                ScreenControl.ProfileSignInScreen.specialActivation(NetworkSessionType.Local, false);
+                Frames(3);
+                Assert.True(ScreenControl.MultiplayerScreen.active && ScreenControl.MultiplayerScreen.handleInput);
             });
         }
 

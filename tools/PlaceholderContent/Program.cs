@@ -56,7 +56,7 @@ static class Program
 
     static readonly string[] Sounds =
     {
-        "audio/music/menuSong", "audio/soundEffect/Winner", "audio/soundEffect/hitIt",
+        "audio/music/menuSong", "audio/music/gameOnSong", "audio/soundEffect/Winner", "audio/soundEffect/hitIt",
         "audio/soundEffect/goldSound", "audio/soundEffect/menuMove", "audio/soundEffect/menuSelect",
         "audio/soundEffect/pausSound", "audio/soundEffect/Ready", "audio/soundEffect/Game",
         "audio/soundEffect/Bra_Markor", "audio/soundEffect/InteBra_Markor",
