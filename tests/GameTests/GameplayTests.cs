@@ -7,7 +7,7 @@ using Xunit;
 namespace GameTests
 {
     /// <summary>
-    /// Issue C: the single-player game.
+    /// The single-player game.
     /// </summary>
     public class GameplayTests : GameTest
     {

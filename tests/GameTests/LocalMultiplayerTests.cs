@@ -8,7 +8,7 @@ using Xunit;
 namespace GameTests
 {
     /// <summary>
-    /// Issue D: local multiplayer, with the trial turned off by the test.
+    /// Local multiplayer, with the trial turned off by the test.
     /// </summary>
     public class LocalMultiplayerTests : GameTest
     {

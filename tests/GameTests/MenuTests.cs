@@ -12,7 +12,7 @@ using Xunit;
 namespace GameTests
 {
     /// <summary>
-    /// Issue B: the start, the main menu, quitting, buying and the record.
+    /// The start, the main menu, quitting, buying and the record.
     /// </summary>
     public class MenuTests : GameTest
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace GameTests
 {
     /// <summary>
-    /// Issue E: network play on the session stand-in, with the trial turned off by the test. The
+    /// Network play on the session stand-in, with the trial turned off by the test. The
     /// test plays the other machine through a session view of its own, with a gamer on pad two.
     /// </summary>
     public class NetworkTests : GameTest
