@@ -589,16 +589,16 @@ namespace Avatar_Gold_Grab_Christmas
                         {
                             if (networkSession.IsHost)
                             {
-                                signedInGamer.Presence.PresenceMode = GamerPresenceMode.UsingAvatarsHost;
+                                signedInGamer.Presence.PresenceMode = GamerPresenceMode.WaitingForPlayers;
                             }
                             else
                             {
-                                signedInGamer.Presence.PresenceMode = GamerPresenceMode.UsingAvatarsClient;
+                                signedInGamer.Presence.PresenceMode = GamerPresenceMode.WaitingInLobby;
                             }
                         }
                         else
                         {
-                            signedInGamer.Presence.PresenceMode = GamerPresenceMode.UsingAvatars;
+                            signedInGamer.Presence.PresenceMode = GamerPresenceMode.Multiplayer;
                         }
                     }
                 }

@@ -10,10 +10,10 @@ namespace Microsoft.Xna.Framework.GamerServices
     /// </summary>
     public enum AvatarAnimationPreset
     {
-        Celebrate = 25,
-        Clap = 26,
-        Wave = 27,
-        Stand = 28,
+        MaleAngry = 25,
+        MaleConfused = 26,
+        MaleLaugh = 27,
+        MaleCry = 28,
     }
 
     /// <summary>

@@ -189,8 +189,8 @@ namespace Microsoft.Xna.Framework.GamerServices
     public enum GamerPresenceMode
     {
         None,
-        UsingAvatars,
-        UsingAvatarsHost,
-        UsingAvatarsClient,
+        Multiplayer,
+        WaitingForPlayers,
+        WaitingInLobby,
     }
 }
