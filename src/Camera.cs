@@ -63,7 +63,7 @@ namespace Avatar_Gold_Grab_Christmas
         public static bool zoomOut = false;
         static float zoomOutTime = 4000;
         private static int zoomOutTimer;
-        public static float quizDist = 0f;
+        public static float minZ = 0f;
         public static float maxZ = 200f;
 
         private static float minY = 0f;
@@ -108,21 +108,21 @@ namespace Avatar_Gold_Grab_Christmas
             // shake still applies.
             if (!cameraSteeringOn)
             {
-                // The order of these clamps matters. z is first raised to quizDist, then x is kept
+                // The order of these clamps matters. z is first raised to minZ, then x is kept
                 // inside [-120, 120] across a half-width of z * 0.5, then z is capped at 50 when
                 // not zoomed out. For example, x = 110 and z = 40 gives x = 120 - 20 = 100.
                 z -= 50;
                 if (z < 0)
                     z = 0;
-                if (z < quizDist)
-                    z = quizDist;
+                if (z < minZ)
+                    z = minZ;
 
                 if (x + z * 0.5f > maxX)
                     x = maxX - z * 0.5f;
                 if (x - z * 0.5f < minX)
                     x = minX + z * 0.5f;
 
-                if (quizDist == 0 && z > 50)
+                if (minZ == 0 && z > 50)
                     z = 50;
 
                 // The floor rises with the depth. With bottom 0 and z 50, y is kept at 50 or
@@ -256,7 +256,7 @@ namespace Avatar_Gold_Grab_Christmas
                 }
             }
 
-            // For zoomOutTime (4000 ms), quizDist forces z up to maxZ. After that it settles at
+            // For zoomOutTime (4000 ms), minZ forces z up to maxZ. After that it settles at
             // 100, not 0, which also lifts the z cap of 50 in setPosition.
             if (zoomOut)
             {
@@ -265,11 +265,11 @@ namespace Avatar_Gold_Grab_Christmas
                 if (zoomOutTimer > zoomOutTime)
                 {
                     zoomOutTimer = 0;
-                    quizDist = 100f;
+                    minZ = 100f;
                     zoomOut = false;
                 }
                 else
-                    quizDist = maxZ;
+                    minZ = maxZ;
             }
 
             CreateLookAt();

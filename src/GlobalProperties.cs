@@ -61,7 +61,7 @@ namespace Avatar_Gold_Grab_Christmas
         public static List<Gamer> networkGamersList = new List<Gamer>();
         public static Gamer joinedGamer1, joinedGamer2, joinedGamer3, joinedGamer4;
         public static Random random;
-        public static string recordHolder;
+        public static string recordText;
         public static string currentRecordGamerTag;
         public static SpriteFont nameFont;
         public static SpriteFont lessThickFont;
@@ -71,10 +71,10 @@ namespace Avatar_Gold_Grab_Christmas
         /// Rumble timers in milliseconds since the last VibrateController call. Starting above 200
         /// keeps every pad still at launch.
         /// </summary>
-        public static float controller1 = 600;
-        public static float controller2 = 600;
-        public static float controller3 = 600;
-        public static float controller4 = 600;
+        public static float vibrationTimer1 = 600;
+        public static float vibrationTimer2 = 600;
+        public static float vibrationTimer3 = 600;
+        public static float vibrationTimer4 = 600;
         
         public static PawnGame avatarGoldGrab;
         
@@ -92,7 +92,7 @@ namespace Avatar_Gold_Grab_Christmas
                 {
                     using(StreamReader streamReader = new StreamReader(stream))
                     {
-                        recordHolder = streamReader.ReadLine();
+                        recordText = streamReader.ReadLine();
                         currentRecordGamerTag = streamReader.ReadLine();
                     }
                 });
@@ -104,7 +104,7 @@ namespace Avatar_Gold_Grab_Christmas
             game = game1;
             // Default record text and holder shown until a saved file replaces them. The numeric
             // record starts at 1000 so that any real time beats it.
-            recordHolder = "0.700";
+            recordText = "0.700";
             currentRecordGamerTag = "SantaClaus";
             record = 1000;
             ScreenSize = screenSize;
@@ -414,16 +414,16 @@ namespace Avatar_Gold_Grab_Christmas
             switch(playerindex)
             {
                 case PlayerIndex.One:
-                    controller1 = 0;
+                    vibrationTimer1 = 0;
                     break;
                 case PlayerIndex.Two:
-                    controller2 = 0;
+                    vibrationTimer2 = 0;
                     break;
                 case PlayerIndex.Three:
-                    controller3 = 0;
+                    vibrationTimer3 = 0;
                     break;
                 case PlayerIndex.Four:
-                    controller4 = 0;
+                    vibrationTimer4 = 0;
                     break;
             }
         }
@@ -434,24 +434,24 @@ namespace Avatar_Gold_Grab_Christmas
         /// </summary>
         public static void UpdateVibration(GameTime gameTime)
         {
-            controller1 += gameTime.ElapsedGameTime.Milliseconds;
-            controller2 += gameTime.ElapsedGameTime.Milliseconds;
-            controller3 += gameTime.ElapsedGameTime.Milliseconds;
-            controller4 += gameTime.ElapsedGameTime.Milliseconds;
+            vibrationTimer1 += gameTime.ElapsedGameTime.Milliseconds;
+            vibrationTimer2 += gameTime.ElapsedGameTime.Milliseconds;
+            vibrationTimer3 += gameTime.ElapsedGameTime.Milliseconds;
+            vibrationTimer4 += gameTime.ElapsedGameTime.Milliseconds;
 
-            if (controller1 > 200)
+            if (vibrationTimer1 > 200)
                 GamePad.SetVibration(PlayerIndex.One, 0, 0);
             else GamePad.SetVibration(PlayerIndex.One, 1, 1);
 
-            if (controller2 > 200)
+            if (vibrationTimer2 > 200)
                 GamePad.SetVibration(PlayerIndex.Two, 0, 0);
             else GamePad.SetVibration(PlayerIndex.Two, 1, 1);
             
-            if (controller3 > 200)
+            if (vibrationTimer3 > 200)
                 GamePad.SetVibration(PlayerIndex.Three, 0, 0);
             else GamePad.SetVibration(PlayerIndex.Three, 1, 1);
 
-            if (controller4 > 200)
+            if (vibrationTimer4 > 200)
                 GamePad.SetVibration(PlayerIndex.Four, 0, 0);
             else GamePad.SetVibration(PlayerIndex.Four, 1, 1);
         }
@@ -535,7 +535,7 @@ namespace Avatar_Gold_Grab_Christmas
         {
             if (value < GlobalProperties.record)
             {
-                GlobalProperties.recordHolder = "0." + value;
+                GlobalProperties.recordText = "0." + value;
                 GlobalProperties.currentRecordGamerTag = gamerTag;
                 GlobalProperties.newRecord = true;
                 GlobalProperties.record = value;
@@ -551,7 +551,7 @@ namespace Avatar_Gold_Grab_Christmas
         {
             if (value < GlobalProperties.record)
             {
-                GlobalProperties.recordHolder = "0." + value;
+                GlobalProperties.recordText = "0." + value;
                 GlobalProperties.currentRecordGamerTag = gamerTag;
                 GlobalProperties.record = value;
 

@@ -77,7 +77,7 @@ namespace Avatar_Gold_Grab_Christmas
                 loadAndSaveThread.Start();                
             }
 
-            // Reads two lines, record holder then gamer tag. A file with fewer lines leaves null
+            // Reads two lines, record text then gamer tag. A file with fewer lines leaves null
             // in the missing field.
             if (SaveDevice != null)
                 if (SaveDevice.FileExists(containerName, fileName_options))
@@ -86,7 +86,7 @@ namespace Avatar_Gold_Grab_Christmas
                     {
                         using (StreamReader sr = new StreamReader(stream))
                         {
-                            GlobalProperties.recordHolder = sr.ReadLine();
+                            GlobalProperties.recordText = sr.ReadLine();
                             GlobalProperties.currentRecordGamerTag = sr.ReadLine();
                         }
                     });
@@ -119,7 +119,7 @@ namespace Avatar_Gold_Grab_Christmas
                 {
                     using (StreamWriter sw = new StreamWriter(stream))
                     {
-                        sw.WriteLine(GlobalProperties.recordHolder);
+                        sw.WriteLine(GlobalProperties.recordText);
                         sw.WriteLine(GlobalProperties.currentRecordGamerTag);
                     }
                 });

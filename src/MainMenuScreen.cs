@@ -262,9 +262,9 @@ namespace Avatar_Gold_Grab_Christmas
             Menu.Draw(spriteBatch, "highscore");
             Menu.Draw(spriteBatch, "pawnLogo");
             // Record text is centred horizontally on the highscore sprite using half its measured
-            // width. The holder label goes 3% above it and the gamer tag 8% below, scaled by the
+            // width. The record time goes 3% above it and the gamer tag 8% below, scaled by the
             // global size factor.
-            spriteBatch.DrawString(GlobalProperties.lessThickFont, GlobalProperties.recordHolder, new Vector2(Menu.getMenuChoice("highscore").uISpriteObjectBase.worldLocation.X, Menu.getMenuChoice("highscore").uISpriteObjectBase.worldLocation.Y - GlobalProperties.getOneHeightPercentage(3)), Color.Gold, 0, new Vector2(GlobalProperties.lessThickFont.MeasureString(GlobalProperties.recordHolder).X / 2, 0), 1.55f * GlobalProperties.getSize(), 0, 0);
+            spriteBatch.DrawString(GlobalProperties.lessThickFont, GlobalProperties.recordText, new Vector2(Menu.getMenuChoice("highscore").uISpriteObjectBase.worldLocation.X, Menu.getMenuChoice("highscore").uISpriteObjectBase.worldLocation.Y - GlobalProperties.getOneHeightPercentage(3)), Color.Gold, 0, new Vector2(GlobalProperties.lessThickFont.MeasureString(GlobalProperties.recordText).X / 2, 0), 1.55f * GlobalProperties.getSize(), 0, 0);
             spriteBatch.DrawString(GlobalProperties.lessThickFont, GlobalProperties.currentRecordGamerTag, new Vector2(Menu.getMenuChoice("highscore").uISpriteObjectBase.worldLocation.X, Menu.getMenuChoice("highscore").uISpriteObjectBase.worldLocation.Y + GlobalProperties.getOneHeightPercentage(8)), Color.Gold, 0, new Vector2(GlobalProperties.lessThickFont.MeasureString(GlobalProperties.currentRecordGamerTag).X / 2, 0), 1.4f * GlobalProperties.getSize(), 0, 0);
             
             // Drawn last so the covered overlay dims everything above, including the record text.

@@ -212,26 +212,26 @@ namespace Avatar_Gold_Grab_Christmas
         /// </summary>
         public void safeExit(InputState input)
         {
-            PlayerIndex playerIndex = PlayerIndex.One;
-            PlayerIndex playerIndex1 = PlayerIndex.Two;
-            PlayerIndex playerIndex2 = PlayerIndex.Three;
-            PlayerIndex playerIndex3 = PlayerIndex.Four;
-	        if (input.IsMenuCancel(PlayerIndex.One, out playerIndex))
+            PlayerIndex playerIndexOne = PlayerIndex.One;
+            PlayerIndex playerIndexTwo = PlayerIndex.Two;
+            PlayerIndex playerIndexThree = PlayerIndex.Three;
+            PlayerIndex playerIndexFour = PlayerIndex.Four;
+	        if (input.IsMenuCancel(PlayerIndex.One, out playerIndexOne))
                 {
                     Audio.playSoundEffect("menuSelect");
                     OnCancel(PlayerIndex.One);
                 }
-	        else if (input.IsMenuCancel(PlayerIndex.Two, out playerIndex1))
+	        else if (input.IsMenuCancel(PlayerIndex.Two, out playerIndexTwo))
                 {
                     Audio.playSoundEffect("menuSelect");
                     OnCancel(PlayerIndex.Two);
                 }
-	      else  if (input.IsMenuCancel(PlayerIndex.Three, out playerIndex2))
+	      else  if (input.IsMenuCancel(PlayerIndex.Three, out playerIndexThree))
                 {
                     Audio.playSoundEffect("menuSelect");
                     OnCancel(PlayerIndex.Three);
                 }
-	       else  if (input.IsMenuCancel(PlayerIndex.Four, out playerIndex3))
+	       else  if (input.IsMenuCancel(PlayerIndex.Four, out playerIndexFour))
                 {
                     Audio.playSoundEffect("menuSelect");
                     OnCancel(PlayerIndex.Four);

@@ -23,7 +23,7 @@ namespace Avatar_Gold_Grab_Christmas
         string strFps = "  ";
         int frames = 0;
 
-        int nuTestarVI;
+        int drawCount;
         int screenHeight;
         int screenWidth;
         int heightSplit;
@@ -357,7 +357,7 @@ namespace Avatar_Gold_Grab_Christmas
         {
             GraphicsDevice.Clear(Color.LightBlue);
             
-            nuTestarVI++;
+            drawCount++;
 
             // Everything is drawn inside one sprite batch. In the default deferred mode sprites
             // come out in call order, so ScreenControl, drawn last, is layered over the world and

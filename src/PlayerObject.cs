@@ -45,7 +45,7 @@ namespace Avatar_Gold_Grab_Christmas
         public float rightStickX;
         public float rightStickY;
 
-        public bool setTrueAnimation = false;
+        public bool idleAnimationStarted = false;
 
         public Gamer gamerIdentity;
 
@@ -144,7 +144,7 @@ namespace Avatar_Gold_Grab_Christmas
             //test if for some reason, we didn't get a ContentManager.
             if (content == null)
             {
-                throw new ArgumentNullException("contentManager");
+                throw new ArgumentNullException("content");
             }
 
             //spawn all possibles animations
@@ -564,9 +564,9 @@ namespace Avatar_Gold_Grab_Christmas
             // sets updating to true, and Die and newGameResetAtt are the places that set it back.
             if (!updating)
             {
-                // setTrueAnimation lets the per-seat idle clip start only once. Calling
+                // idleAnimationStarted lets the per-seat idle clip start only once. Calling
                 // PlayAnimation on every Draw would rewind the clip to zero each frame.
-                if (!setTrueAnimation)
+                if (!idleAnimationStarted)
                 {
                     if (positionNr == 1)
                         PlayAnimation(AnimationType.idlePlayer1);
@@ -578,7 +578,7 @@ namespace Avatar_Gold_Grab_Christmas
                         PlayAnimation(AnimationType.idlePlayer4);
                 }
 
-                setTrueAnimation = true;
+                idleAnimationStarted = true;
 
                 // assign game perspective stuff to renderer
                 if (avatarRend != null)
@@ -613,7 +613,7 @@ namespace Avatar_Gold_Grab_Christmas
         {
             if (content == null)
             {
-                throw new ArgumentNullException("contentManager");
+                throw new ArgumentNullException("content");
             }
 
             //spawn all possibles animations
@@ -871,7 +871,7 @@ namespace Avatar_Gold_Grab_Christmas
             //while we wait for a player to connect, make sure there is just bots
             newGame = false;
             resetRound = true;
-            setTrueAnimation = false;
+            idleAnimationStarted = false;
 
             if (cleanupOnly)
             {

@@ -43,7 +43,7 @@ namespace GameTests
                 Game = new PawnGame();
                 Game.RunOneFrame();
                 startedOnPressStart = ScreenControl.PressStartScreen.active && ScreenControl.PressStartScreen.handleInput && !ScreenControl.MainMenuScreen.active;
-                startRecord = GlobalProperties.recordHolder;
+                startRecord = GlobalProperties.recordText;
                 startRecordHolder = GlobalProperties.currentRecordGamerTag;
             });
         }

@@ -90,16 +90,16 @@ namespace GameTests
                 GrabGoldRound();
 
                 Assert.True(GlobalProperties.newRecord);
-                Assert.Equal("0." + Seat(1).reactionTime, GlobalProperties.recordHolder);
+                Assert.Equal("0." + Seat(1).reactionTime, GlobalProperties.recordText);
                 Assert.Equal("Player1", GlobalProperties.currentRecordGamerTag);
                 string file = Path.Combine(fixture.saveFolder, "EasyStorage", GlobalSave.containerName, GlobalSave.fileName_options);
-                Assert.Equal(new[] { GlobalProperties.recordHolder, "Player1" }, File.ReadAllLines(file));
+                Assert.Equal(new[] { GlobalProperties.recordText, "Player1" }, File.ReadAllLines(file));
 
-                string record = GlobalProperties.recordHolder;
-                GlobalProperties.recordHolder = "0.700";
+                string record = GlobalProperties.recordText;
+                GlobalProperties.recordText = "0.700";
                 GlobalSave.running = true;
                 Frames(2);
-                Assert.Equal(record, GlobalProperties.recordHolder);
+                Assert.Equal(record, GlobalProperties.recordText);
             });
         }
 

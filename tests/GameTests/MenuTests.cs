@@ -43,7 +43,7 @@ namespace GameTests
                 Assert.False(ScreenControl.PressStartScreen.active);
                 Assert.NotNull(GlobalSave.SaveDevice);
                 Assert.Equal(new[] { "singleplayer", "multiplayer", "buythegame" }, Entries(ScreenControl.MainMenuScreen));
-                Assert.Equal("0.345", GlobalProperties.recordHolder);
+                Assert.Equal("0.345", GlobalProperties.recordText);
                 Assert.Equal("Saved", GlobalProperties.currentRecordGamerTag);
             });
         }
@@ -144,16 +144,16 @@ namespace GameTests
             {
                 StartAtMainMenu();
                 GlobalSave.SaveDevice = new SharedSaveDevice();
-                GlobalProperties.recordHolder = "0.321";
+                GlobalProperties.recordText = "0.321";
                 GlobalProperties.currentRecordGamerTag = "Written";
                 GlobalSave.SaveRecord();
                 Assert.Equal(new[] { "0.321", "Written" }, File.ReadAllLines(RecordFile()));
 
-                GlobalProperties.recordHolder = "changed";
+                GlobalProperties.recordText = "changed";
                 GlobalProperties.currentRecordGamerTag = "changed";
                 GlobalSave.running = true;
                 Frames(2);
-                Assert.Equal("0.321", GlobalProperties.recordHolder);
+                Assert.Equal("0.321", GlobalProperties.recordText);
                 Assert.Equal("Written", GlobalProperties.currentRecordGamerTag);
                 Assert.False(GlobalSave.running);
             });
