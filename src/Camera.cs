@@ -97,7 +97,7 @@ namespace Avatar_Gold_Grab_Christmas
 
             // A field of view of pi/4 with the aspect ratio taken from ScreenX/ScreenY. A ScreenY
             // of 0 would make the aspect ratio infinite.
-            projection = Matrix.CreatePerspectiveFieldOfView(0.7853982f, (float)GlobalProperties.getScreenWidth() / (float)GlobalProperties.getScreenHeight(), (float)nearClippingDistance, (float)farClippingDistance);
+            projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, GlobalProperties.getScreenWidth() / GlobalProperties.getScreenHeight(), (float)nearClippingDistance, (float)farClippingDistance);
             cameraTarget = new Vector3(10f, 20f, 0f);
             fightTarget = new Vector3(10f, 20f, 0f);
         }

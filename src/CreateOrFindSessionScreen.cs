@@ -288,8 +288,6 @@ namespace Avatar_Gold_Grab_Christmas
             // Positions are updated on every draw so entries follow changes to the layout.
             UpdateMenuEntryLocations();
 
-            SpriteFont bisfont = ScreenControl.font;
-
             Menu.Draw(spriteBatch, "frameMp");
 
             Menu.Draw(spriteBatch, "logo");

@@ -138,7 +138,7 @@ namespace Avatar_Gold_Grab_Christmas
 		    // Ignores input for the first frames after activation, since ScreenControl resets
 		    // activeForThisLong to 0 while the screen is inactive. This keeps the press that
 		    // opened the screen from also pausing it.
-		    if (activeForThisLong < 2)
+		    if (activeForThisLong < recieveInput)
 			    return;
             if (input == null)
                 throw new ArgumentNullException("input");

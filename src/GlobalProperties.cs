@@ -145,8 +145,7 @@ namespace Avatar_Gold_Grab_Christmas
         {
             float sizeValueX = ScreenSize.X / 1920;
             float sizeValueY = ScreenSize.Y / 1080;
-            float sizeValue = (sizeValueX + sizeValueY) / 2;
-            return sizeValue;
+            return (sizeValueX + sizeValueY) / 2;
         }
         public static float getScreenWidth()
         {

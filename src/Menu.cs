@@ -165,12 +165,9 @@ namespace Avatar_Gold_Grab_Christmas
             int indexSelected = spriteSheet.GetIndex(spriteIndexLocationSelected);
             int indexUnselected = spriteSheet.GetIndex(spriteIndexLocationUnselected);
 
-            MenuChoice menuObj;
-            menuObj = new MenuChoice(spriteSheet, indexSelected, indexUnselected,
+            return new MenuChoice(spriteSheet, indexSelected, indexUnselected,
                                                   animationFramesPerSecond,
                                                   animationFrameCount, worldLocation, GlobalProperties.getSize());
-
-            return menuObj;
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace Avatar_Gold_Grab_Christmas
         public override void HandleInput(InputState input)
         {
             //prevent accidental pressing out of loading screen.
-            if (activeForThisLong < 2)
+            if (activeForThisLong < recieveInput)
                 return;
 
             // Filled by whichever check matches; when ControllingPlayer is null it names the pad
@@ -100,9 +100,9 @@ namespace Avatar_Gold_Grab_Christmas
             // clears the YES/NO row at 49%; the origin of half the text width centres it on the
             // 50% mark.
             if (includeUsageText)
-                spriteBatch.DrawString(font, message, new Vector2(GlobalProperties.getOneWidhtPercentage(50), GlobalProperties.getOneHeightPercentage(42)), Color.White, 0, new Vector2(font.MeasureString(message).X / 2, 0), .75f * GlobalProperties.getSize(), 0, 0);
+                spriteBatch.DrawString(font, message, new Vector2(GlobalProperties.getOneWidhtPercentage(50), GlobalProperties.getOneHeightPercentage(42)), Color.White, 0, new Vector2(font.MeasureString(message).X / 2, 0), .75f * GlobalProperties.getSize(), SpriteEffects.None, 0);
             else
-                spriteBatch.DrawString(font, message, new Vector2(GlobalProperties.getOneWidhtPercentage(50), GlobalProperties.getOneHeightPercentage(48)), Color.White, 0, new Vector2(font.MeasureString(message).X / 2, 0), .75f * GlobalProperties.getSize(), 0, 0);
+                spriteBatch.DrawString(font, message, new Vector2(GlobalProperties.getOneWidhtPercentage(50), GlobalProperties.getOneHeightPercentage(48)), Color.White, 0, new Vector2(font.MeasureString(message).X / 2, 0), .75f * GlobalProperties.getSize(), SpriteEffects.None, 0);
 
            if (includeUsageText)
            {
@@ -110,7 +110,7 @@ namespace Avatar_Gold_Grab_Christmas
                Menu.Draw(spriteBatch, "bButton");
                // YES and NO sit at 40% and 57.5% of the width with a top-left origin, beside the A
                // and B button sprites.
-               spriteBatch.DrawString(font, "YES", new Vector2(GlobalProperties.getOneWidhtPercentage(40), GlobalProperties.getOneHeightPercentage(49)), Color.Green, 0, new Vector2(0, 0), 1 * GlobalProperties.getSize(), 0, 0);
+               spriteBatch.DrawString(font, "YES", new Vector2(GlobalProperties.getOneWidhtPercentage(40), GlobalProperties.getOneHeightPercentage(49)), Color.Green, 0, new Vector2(0, 0), 1 * GlobalProperties.getSize(), SpriteEffects.None, 0);
                spriteBatch.DrawString(font, "NO", new Vector2(GlobalProperties.getOneWidhtPercentage(57.5f), GlobalProperties.getOneHeightPercentage(49)), Color.Red, 0, new Vector2(0, 0), 1 * GlobalProperties.getSize(),0, 0);
            }
         }

@@ -308,7 +308,6 @@ namespace Avatar_Gold_Grab_Christmas
             // 192 and 1080 / 7 = 154.
             widthSplit = screenWidth / 10;
             heightSplit = screenHeight / 7;
-            TimeSpan elapsed = gameTime.ElapsedGameTime;
 
             // With XNA's row-vector matrices the left-most factor applies first: scale, then
             // rotation about Y (rotate is in degrees), then translation to position.

@@ -24,7 +24,7 @@ namespace Avatar_Gold_Grab_Christmas
             }
         }
 
-        byte shipColor = (byte)0;
+        byte shipColor = 0;
 
         /// <summary>
         /// The setter does nothing, so this always reads zero.
@@ -37,7 +37,7 @@ namespace Avatar_Gold_Grab_Christmas
             }
         }
 
-        byte shipVariation = (byte)0;
+        byte shipVariation = 0;
 
         public PlayerObject PlayerObject
         {

@@ -235,23 +235,23 @@ namespace Avatar_Gold_Grab_Christmas
                     (int)(spriteSheet.SourceRectangle(spriteIndex).Height * GlobalProperties.getSize())),
                     new Rectangle(spriteSheet.SourceRectangle(spriteIndex).X, spriteSheet.SourceRectangle(spriteIndex).Y,
                     spriteSheet.SourceRectangle(spriteIndex).Width * filledValue / 100, spriteSheet.SourceRectangle(spriteIndex).Height),
-                    Color.White, rotation, RelativeCenter, 0, 0);
+                    Color.White, rotation, RelativeCenter, SpriteEffects.None, 0);
             }
             else
             {
                 // A zero vector means the slot is off, so a sprite placed exactly at the origin is
                 // never drawn.
                 if(worldLocation != Vector2.Zero)
-                    spriteBatch.Draw(spriteSheet.Texture, ScreenCenter, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, 0, 0);
+                    spriteBatch.Draw(spriteSheet.Texture, ScreenCenter, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, SpriteEffects.None, 0);
                 
                 if(worldLocation2 != Vector2.Zero)
-                    spriteBatch.Draw(spriteSheet.Texture, worldLocation2, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, 0, 0);
+                    spriteBatch.Draw(spriteSheet.Texture, worldLocation2, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, SpriteEffects.None, 0);
                 
                 if(worldLocation3 != Vector2.Zero)
-                    spriteBatch.Draw(spriteSheet.Texture, worldLocation3, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, 0, 0);
+                    spriteBatch.Draw(spriteSheet.Texture, worldLocation3, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, SpriteEffects.None, 0);
                 
                 if(worldLocation4 != Vector2.Zero)
-                    spriteBatch.Draw(spriteSheet.Texture, worldLocation4, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, 0, 0);
+                    spriteBatch.Draw(spriteSheet.Texture, worldLocation4, spriteSheet.SourceRectangle(spriteIndex), tintColor, rotation, RelativeCenter, GlobalProperties.getSize() * scale, SpriteEffects.None, 0);
                 }
             }
         }
