@@ -49,12 +49,7 @@ namespace Avatar_Gold_Grab_Christmas
             availableSessions.Dispose();
             try
             {
-                NetworkSession session = NetworkSession.EndJoin(e.AsyncResult);
-                NetworkSessionComponent.Create(session);
-                GlobalProperties.setGameType("liveGame");
-                ScreenControl.LobbyScreen.changeLobbyType(session);
-                ScreenControl.setInputDistinct("lobbyScreen");
-                ScreenControl.setActiveDistinct("lobbyScreen");
+                NetworkSessionComponent.OpenLobby(NetworkSession.EndJoin(e.AsyncResult));
             }
             catch (Exception exception)
             {

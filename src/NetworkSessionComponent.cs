@@ -92,17 +92,24 @@ namespace Avatar_Gold_Grab_Christmas
             LeaveSession(e.Gamer.PlayerIndex);
             try
             {
-                NetworkSession session = NetworkSession.JoinInvited(ChooseGamers(NetworkSessionType.PlayerMatch, e.Gamer.PlayerIndex));
-                Create(session);
-                GlobalProperties.setGameType("liveGame");
-                ScreenControl.LobbyScreen.changeLobbyType(session);
-                ScreenControl.setInputDistinct("lobbyScreen");
-                ScreenControl.setActiveDistinct("lobbyScreen");
+                OpenLobby(NetworkSession.JoinInvited(ChooseGamers(NetworkSessionType.PlayerMatch, e.Gamer.PlayerIndex)));
             }
             catch (Exception exception)
             {
                 NetworkErrorScreen.ShowErrorMessage(exception, BackToMainMenu);
             }
+        }
+
+        /// <summary>
+        /// Keeps a joined session running and opens its lobby.
+        /// </summary>
+        public static void OpenLobby(NetworkSession session)
+        {
+            Create(session);
+            GlobalProperties.setGameType("liveGame");
+            ScreenControl.LobbyScreen.changeLobbyType(session);
+            ScreenControl.setInputDistinct("lobbyScreen");
+            ScreenControl.setActiveDistinct("lobbyScreen");
         }
 
         static void BackToMainMenu(object sender, PlayerIndexEventArgs e)
